@@ -24,8 +24,8 @@ public class FrontTrigger : MonoBehaviour {
      		OtherCar = gameObject.transform.parent;
      		OtherCar.GetComponent<hoMove>().Pause();
 
-     		rotation[] X = OtherCar.GetComponentsInChildren<rotation>();
-             foreach (rotation T in X)
+     		CarWheelsRotation[] X = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
+             foreach (CarWheelsRotation T in X)
              {
                  T.enabled = false;
              }
@@ -33,8 +33,8 @@ public class FrontTrigger : MonoBehaviour {
      		OtherCar = gameObject.transform.parent;
      		GetComponent<hoMove>().Pause();
 
-     		rotation[] X = OtherCar.GetComponentsInChildren<rotation>();
-             foreach (rotation T in X)
+     		CarWheelsRotation[] X = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
+             foreach (CarWheelsRotation T in X)
              {
                  T.enabled = false;
              }
@@ -63,8 +63,8 @@ public class FrontTrigger : MonoBehaviour {
      public void ActiveOtherCar(){
      	OtherCar.GetComponent<hoMove>().Resume();
 
-     	rotation[] X = OtherCar.GetComponentsInChildren<rotation>();
-             foreach (rotation T in X)
+     	CarWheelsRotation[] X = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
+             foreach (CarWheelsRotation T in X)
              {
                  T.enabled = true;
              }
