@@ -31,7 +31,7 @@ public class FrontTrigger : MonoBehaviour {
              }
      	}else if (other.gameObject.tag == "newcar"){
      		OtherCar = gameObject.transform.parent;
-     		GetComponent<hoMove>().Pause();
+     		OtherCar.GetComponent<hoMove>().Pause();
 
      		CarWheelsRotation[] X = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
              foreach (CarWheelsRotation T in X)

@@ -168,9 +168,8 @@ public class GameManager : MonoBehaviour {
 		case "Next":
 			Time.timeScale = 1;
 
-			// Counter 15 or above returns to the main menu; at 14 it still increments to 15 and
-			// reloads, which needs a 16th child.
-			if(MainMenuScript.levels_counter <= 14){
+			// The last level (counter 14) and above return to the main menu.
+			if(MainMenuScript.levels_counter < 14){
 				MainMenuScript.levels_counter ++;
 				Application.LoadLevel (Application.loadedLevel);
 			}
@@ -182,6 +181,8 @@ public class GameManager : MonoBehaviour {
 
 		case "startorskip":
 			GameMangerPanelsClose (GameManagerPanels [1]);
+			// Driving begins here, so the fuel clock starts.
+			instrucitonsPanelStartBool = true;
 				// The tagged parking item is looked up right after the level is activated, since
 				// inactive objects are not found by tag.
 				AllLevels.transform.GetChild (MainMenuScript.levels_counter).gameObject.SetActive (true);
@@ -247,7 +248,7 @@ public class GameManager : MonoBehaviour {
 			break;
 
 		case "justSkip":
-			GameMangerPanelsClose (GameManagerPanels [3]);
+			callFailFuntion ();
 			break;
 		}
 	}

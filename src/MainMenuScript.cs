@@ -330,19 +330,19 @@ public class MainMenuScript : MonoBehaviour
             // bus flag set in the same step, and Update then swaps the buy button for play.
             case "buyButton":
 
-                if (PlayerPrefs.GetInt("TOTALSCORESHOW") >= 15000 && counterCars == 1)
+                if (PlayerPrefs.GetInt("TOTALSCORESHOW") >= 10000 && counterCars == 1)
                 {
-                    PlayerPrefs.SetInt("TOTALSCORESHOW", (PlayerPrefs.GetInt("TOTALSCORESHOW") - 15000));
+                    PlayerPrefs.SetInt("TOTALSCORESHOW", (PlayerPrefs.GetInt("TOTALSCORESHOW") - 10000));
                     PlayerPrefs.SetInt("BUYBUS1", 1);
                 }
-                else if (PlayerPrefs.GetInt("TOTALSCORESHOW") >= 20000 && counterCars == 2)
+                else if (PlayerPrefs.GetInt("TOTALSCORESHOW") >= 15000 && counterCars == 2)
                 {
-                    PlayerPrefs.SetInt("TOTALSCORESHOW", (PlayerPrefs.GetInt("TOTALSCORESHOW") - 20000));
+                    PlayerPrefs.SetInt("TOTALSCORESHOW", (PlayerPrefs.GetInt("TOTALSCORESHOW") - 15000));
                     PlayerPrefs.SetInt("BUYBUS2", 1);
                 }
-                else if (PlayerPrefs.GetInt("TOTALSCORESHOW") >= 25000 && counterCars == 3)
+                else if (PlayerPrefs.GetInt("TOTALSCORESHOW") >= 20000 && counterCars == 3)
                 {
-                    PlayerPrefs.SetInt("TOTALSCORESHOW", (PlayerPrefs.GetInt("TOTALSCORESHOW") - 25000));
+                    PlayerPrefs.SetInt("TOTALSCORESHOW", (PlayerPrefs.GetInt("TOTALSCORESHOW") - 20000));
                     PlayerPrefs.SetInt("BUYBUS3", 1);
                 }
                 else

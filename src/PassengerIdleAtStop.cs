@@ -36,6 +36,9 @@ public class PassengerIdleAtStop : MonoBehaviour
             // and never equals four again until Start runs.
             if(NewLevelDesignG.moveTowardsBusForPickAndDrop || NewLevelDesignG.justDropBool)
             {
+                // Tells NewLevelDesignG which after-stop coroutine to start.
+                whenPassengersCountfouratIdle = NewLevelDesignG.moveTowardsBusForPickAndDrop;
+                justDropBoolAfter = NewLevelDesignG.justDropBool;
                 // Clearing both flags first stops PassengersMoveTowardsTP from walking the next
                 // group toward drop points.
                 passengerIdleCounter = 0;
