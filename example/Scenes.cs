@@ -132,7 +132,7 @@ public static class Scenes
 		manager.AllLevels = Make("AllLevels", active: false);
 		for (int i = 0; i < 15; i++)
 		{
-			Make("start" + (i + 1), manager.allStartPositions.transform, active: false);
+			Make("start" + (i + 1), manager.allStartPositions.transform, 0, -5, active: false);
 			GameObject level = Make("level" + (i + 1), manager.AllLevels.transform, active: false);
 			if (i > 4)
 				Make("stop", level.transform, 0, 30, "ParkingMinimapItem").AddComponent<bl_MiniMapItem>();
@@ -164,7 +164,7 @@ public static class Scenes
 	{
 		Transform level = GameObject.FindObjectOfType<GameManager>().AllLevels.transform.GetChild(index);
 		StopAt(level, kind, 30);
-		Sphere(Make("petrol", level, 12, 0, "particle_effect_Trigger"), 3, true);
+		Sphere(Make("petrol", level, 12, 0, "particle_effect_Trigger"), 2, true);
 		Sphere(Make("obstacle", level, 12, 15, "EnvCollision"), 1, false);
 		return level;
 	}
