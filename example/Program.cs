@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Host
@@ -117,7 +118,7 @@ public static class Host
 		GameObject[] panels = menu?.MainMenuPanels ?? manager?.GameManagerPanels ?? new GameObject[0];
 		string panel = panels.FirstOrDefault(p => p.activeSelf)?.name ?? "-";
 		string fuel = driver == null ? "" : " fuel=" + driver.fuelShow.value.ToString("F1", CultureInfo.InvariantCulture);
-		return $"scene={EngineLoop.SceneName} panel={panel} bus={MainMenuScript.counterCars} score={PlayerPrefs.GetInt("TOTALSCORESHOW")} " +
+		return $"scene={SceneManager.GetActiveScene().name} panel={panel} bus={MainMenuScript.counterCars} score={PlayerPrefs.GetInt("TOTALSCORESHOW")} " +
 			$"unlocked={PlayerPrefs.GetInt("UNLOCKLEVELS")} level={MainMenuScript.levels_counter}{fuel} timescale={Time.timeScale.ToString(CultureInfo.InvariantCulture)}";
 	}
 }

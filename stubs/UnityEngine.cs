@@ -150,7 +150,6 @@ namespace UnityEngine
 		public GameObject gameObject { get; internal set; }
 		internal bool started;
 		public Transform transform => gameObject.transform;
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 		public T[] GetComponentsInChildren<T>() where T : class => gameObject.GetComponentsInChildren<T>();
 
@@ -218,7 +217,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public static Vector3 zero => new Vector3(0, 0, 0);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
