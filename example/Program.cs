@@ -59,9 +59,10 @@ public static class Host
 				EngineLoop.PressKey(Enum.Parse<KeyCode>(words[1]));
 				break;
 			case "tap":
-				MonoBehaviour target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>()
-					.FirstOrDefault(b => b.enabled && b.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes) != null);
-				target?.GetType().GetMethod(words[1], Type.EmptyTypes).Invoke(target, null);
+				var target = UnityEngine.Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled)
+					.Select(b => (behaviour: b, method: b.GetType().GetMethod(words[1], BindingFlags.Public | BindingFlags.Instance, Type.EmptyTypes)))
+					.FirstOrDefault(t => t.method != null);
+				target.method?.Invoke(target.behaviour, null);
 				break;
 			case "wait":
 				Wait(float.Parse(words[1], CultureInfo.InvariantCulture));
