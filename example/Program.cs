@@ -1,6 +1,7 @@
 // The start: plays the engine's part. It registers the two scenes, loads "MainMenu" and turns
 // typed commands, one a line, into clicks, keys, driving and waiting, printing a status line after each.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -39,8 +40,10 @@ public static class Host
 	public static string Run(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (words.Length == 1 && words[0] == "screen")
+			return Screen() + Status();
 		if (words.Length < 2)
-			return "commands: click WORD, level N, key Escape, tap METHOD, wait S, drive TAG, drive X Z, ad finished|skipped|failed|none";
+			return "commands: screen, click WORD, level N, key Escape, tap METHOD, wait S, drive TAG, drive X Z, ad finished|skipped|failed|none";
 		var menu = UnityEngine.Object.FindObjectOfType<MainMenuScript>();
 		switch (words[0])
 		{
@@ -111,12 +114,40 @@ public static class Host
 		}
 	}
 
+	static GameObject[] Panels() =>
+		UnityEngine.Object.FindObjectOfType<MainMenuScript>()?.MainMenuPanels ?? UnityEngine.Object.FindObjectOfType<GameManager>()?.GameManagerPanels ?? new GameObject[0];
+
+	/// <summary>What a player sees: each active object under the Canvas, a line each, with its text, value or colour; then the sound.</summary>
+	static string Screen()
+	{
+		var lines = new List<string>();
+		GameObject[] panels = Panels();
+		if (panels.Length > 0)
+			Show(panels[0].transform.parent, "", lines);
+		var playing = UnityEngine.Object.FindObjectsOfType<AudioSource>().Where(s => s.isPlaying).Select(s => s.gameObject.name);
+		lines.Add($"sound: volume={AudioListener.volume.ToString(CultureInfo.InvariantCulture)} playing={string.Join(",", playing)}");
+		return string.Join(Environment.NewLine, lines) + Environment.NewLine;
+	}
+
+	static void Show(Transform parent, string indent, List<string> lines)
+	{
+		for (int i = 0; i < parent.childCount; i++)
+		{
+			GameObject child = parent.GetChild(i).gameObject;
+			if (!child.activeSelf)
+				continue;
+			string shown = child.GetComponent<Text>() is Text text ? " \"" + text.text + "\""
+				: child.GetComponent<Slider>() is Slider slider ? " " + slider.value.ToString("F1", CultureInfo.InvariantCulture)
+				: child.GetComponent<Image>() is Image image ? FormattableString.Invariant($" colour=({image.color.r:F2}, {image.color.g:F2}, {image.color.b:F2})") : "";
+			lines.Add(indent + child.name + shown);
+			Show(child.transform, indent + "  ", lines);
+		}
+	}
+
 	public static string Status()
 	{
-		var menu = UnityEngine.Object.FindObjectOfType<MainMenuScript>();
-		var manager = UnityEngine.Object.FindObjectOfType<GameManager>();
 		var driver = UnityEngine.Object.FindObjectOfType<NewLevelDesignG>();
-		GameObject[] panels = menu?.MainMenuPanels ?? manager?.GameManagerPanels ?? new GameObject[0];
+		GameObject[] panels = Panels();
 		string panel = panels.FirstOrDefault(p => p.activeSelf)?.name ?? "-";
 		string fuel = driver == null ? "" : " fuel=" + driver.fuelShow.value.ToString("F1", CultureInfo.InvariantCulture);
 		return $"scene={SceneManager.GetActiveScene().name} panel={panel} bus={MainMenuScript.counterCars} score={PlayerPrefs.GetInt("TOTALSCORESHOW")} " +
