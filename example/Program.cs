@@ -150,8 +150,10 @@ public static class Host
 		GameObject[] panels = Panels();
 		string panel = panels.FirstOrDefault(p => p.activeSelf)?.name ?? "-";
 		string fuel = driver == null ? "" : " fuel=" + driver.fuelShow.value.ToString("F1", CultureInfo.InvariantCulture);
+		string cars = string.Join(",", UnityEngine.Object.FindObjectsOfType<hoMove>().Select(m => FormattableString.Invariant($"({m.transform.position.x:F1} {m.transform.position.z:F1})")));
 		return $"scene={SceneManager.GetActiveScene().name} panel={panel} bus={MainMenuScript.counterCars} score={PlayerPrefs.GetInt("TOTALSCORESHOW")} " +
-			$"unlocked={PlayerPrefs.GetInt("UNLOCKLEVELS")} level={MainMenuScript.levels_counter}{fuel} timescale={Time.timeScale.ToString(CultureInfo.InvariantCulture)}";
+			$"unlocked={PlayerPrefs.GetInt("UNLOCKLEVELS")} level={MainMenuScript.levels_counter}{fuel} timescale={Time.timeScale.ToString(CultureInfo.InvariantCulture)}" +
+			(cars == "" ? "" : " cars=" + cars);
 	}
 }
 

@@ -199,11 +199,18 @@ public static class Scenes
 	{
 		WaitingPassengers(level, 0);
 		Make("spawn", level, 5, 36, "PassengerInstantiatePos");
-		GameObject car = Make("car", level, -8, 0, "newcar");
+		TrafficCar("car1", level, 0);
+		TrafficCar("car2", level, -15);
+	}
+
+	// A traffic car in the lane at x -8, going up it and back down the lane at x -14, round one loop.
+	static void TrafficCar(string name, Transform level, float z)
+	{
+		GameObject car = Make(name, level, -8, z, "newcar");
 		With<Rigidbody>(car).isKinematic = true;
 		Sphere(car, 1.5f, false);
 		var mover = With<hoMove>(car);
-		mover.points = new[] { new Vector3(-8, 0, 60), new Vector3(-8, 0, 0) };
+		mover.points = new[] { new Vector3(-8, 0, 60), new Vector3(-14, 0, 60), new Vector3(-14, 0, -20), new Vector3(-8, 0, -20) };
 		mover.speed = 5;
 		for (int i = 0; i < 4; i++)
 			With<CarWheelsRotation>(Make("wheel" + (i + 1), car.transform, i < 2 ? -1 : 1, i % 2 == 0 ? 1.5f : -1.5f));

@@ -27,19 +27,20 @@ public class TrafficAndRulesTests : GameTest
 	public void TrafficWaitsForACarInFront()
 	{
 		Play(0);
-		var other = new GameObject("other") { tag = "newcar" };
-		other.AddComponent<Rigidbody>();
-		other.AddComponent<Collider>().radius = 1.5f;
-		other.transform.position = new Vector3(-8, 0, 20);
-		Run("wait 4");
-		float stoppedAt = Car.transform.position.z;
+		Run("drive -8 40", "wait 10");
+		GameObject second = Object.FindObjectsOfType<hoMove>()[1].gameObject;
+		float firstAt = Car.transform.position.z, secondAt = second.transform.position.z;
 		Run("wait 1");
-		Assert.Equal(stoppedAt, Car.transform.position.z);
-		other.transform.position = new Vector3(-30, 0, 20);
-		Run("wait 4.8");
-		Assert.Equal(stoppedAt, Car.transform.position.z);
-		Run("wait 0.4");
-		Assert.True(Car.transform.position.z > stoppedAt);
+		Assert.Equal(secondAt, second.transform.position.z);
+		Assert.InRange(firstAt - secondAt, 5, 7);
+		Assert.All(second.GetComponentsInChildren<CarWheelsRotation>(), w => Assert.False(w.enabled));
+		Run("drive 0 40", "wait 3.2");
+		Assert.True(Car.transform.position.z > firstAt);
+		Run("wait 4.6");
+		Assert.Equal(secondAt, second.transform.position.z);
+		Run("wait 0.6");
+		Assert.True(second.transform.position.z > secondAt);
+		Assert.All(second.GetComponentsInChildren<CarWheelsRotation>(), w => Assert.True(w.enabled));
 	}
 
 	[Fact]
