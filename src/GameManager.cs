@@ -232,8 +232,8 @@ public class GameManager : MonoBehaviour {
 						{
 							if(result == ShowResult.Finished)
 							{
-								MainMenuScript.levels_counter ++;
-								Application.LoadLevel (Application.loadedLevel);
+								// Skipping goes on as Next does, so the last level returns to the menu.
+								ButtonsFunctionality ("Next");
 
 							}
 						}

@@ -444,7 +444,7 @@ public class NewLevelDesignG : MonoBehaviour
 				newPassengersCounter = 0;
 				parkingPointsToast.SetActive (true);
 				PlayerPrefs.SetInt ("TOTALSCORESHOW", PlayerPrefs.GetInt ("TOTALSCORESHOW") + 250);
-				camlerpBoolafterflash = true;
+				StartCoroutine ("afterfourpassengersPick");
 				justPickboolforsevenPass = false;
 				if (MainMenuScript.levels_counter == 0) {
 					levelCompleteBool = true;

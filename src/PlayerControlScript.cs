@@ -160,8 +160,8 @@ public class PlayerControlScript : MonoBehaviour {
     }
 	/// <summary>
 	/// A trigger is handled only while ParkingPointCheckDir has flagged that the bus came in from
-	/// the right side. Otherwise the wrong-side note is shown, unless a right-side entry is still
-	/// within its 25 second window.
+	/// the right side. Otherwise a stop's trigger shows the wrong-side note, unless a right-side
+	/// entry is still within its 25 second window.
 	/// </summary>
 	public void OnTriggerEnter(Collider collider){
 
@@ -284,7 +284,7 @@ public class PlayerControlScript : MonoBehaviour {
                 // second stop. Four means a stand-up-only stop. Any branch that frees the bus must
                 // reset counter_passenger to zero, or the next stop's count starts high and never
                 // equals 4 or 7.
-                if ((counter_passenger == 7 && moveTowardsBus && (MainMenuScript.levels_counter == 3 || MainMenuScript.levels_counter == 0 || (MainMenuScript.levels_counter == 10 && dropPassangerCounterL6 == 2))) || (counter_passenger == 4 && MainMenuScript.levels_counter == 9 && dropPassangerCounterL6 == 3) ||(counter_passenger == 4 && MainMenuScript.levels_counter == 12 && (dropPassangerCounterL6 == 3 || dropPassangerCounterL6 == 4 || dropPassangerCounterL6 == 5 || dropPassangerCounterL6 == 1))) {
+                if ((counter_passenger == 7 && moveTowardsBus && (MainMenuScript.levels_counter == 3 || MainMenuScript.levels_counter == 0 || (MainMenuScript.levels_counter == 10 && dropPassangerCounterL6 == 2))) || (counter_passenger == 4 && MainMenuScript.levels_counter == 9 && dropPassangerCounterL6 == 3) ||(counter_passenger == 4 && MainMenuScript.levels_counter == 12 && (dropPassangerCounterL6 == 3 || dropPassangerCounterL6 == 4 || dropPassangerCounterL6 == 5 || dropPassangerCounterL6 == 1)) || (counter_passenger == 4 && MainMenuScript.levels_counter == 11 && (dropPassangerCounterL6 == 3 || dropPassangerCounterL6 == 5))) {
 					print ("check for the passenger point 1 for level 12 renrevel");
 					GetComponent<Rigidbody>().isKinematic = false;
 					mainCamera.GetComponent<RCC_Camera>().enabled = true;
@@ -571,7 +571,7 @@ public class PlayerControlScript : MonoBehaviour {
 		}
 	}
         
-		else if(!checkFrontColliderAfter)
+		else if(!checkFrontColliderAfter && (collider.gameObject.tag == "Parking" || collider.gameObject.tag == "ParkingD" || collider.gameObject.tag == "ParkingD1" || collider.gameObject.tag == "ParkingPickDrop"))
 		{
 			ParkingPointCheckDir.checkFrontCollider = false;
 			parkingNote.SetActive (true);
@@ -637,8 +637,7 @@ public class PlayerControlScript : MonoBehaviour {
         yield return new WaitForSeconds(2f);
 		Instantiate (passengerDrop3, busRightdrop1.transform.position,  busRightdrop1.transform.rotation);
 		yield return new WaitForSeconds(2f);
-		// The position comes from busRightDrop2 but the rotation from busRightdrop1.
-		Instantiate (passengerDrop4, busRightDrop2.transform.position,  busRightdrop1.transform.rotation);
+		Instantiate (passengerDrop4, busRightDrop2.transform.position,  busRightDrop2.transform.rotation);
 
 	}
 

@@ -67,6 +67,7 @@ public class LevelTests : GameTest
 		Assert.Empty(Object.FindObjectsOfType<PassengersMoveTowardsTP>());
 		Assert.Contains("show me some values : 7 ", Output);
 		Assert.Equal(250, PlayerPrefs.GetInt("TOTALSCORESHOW"));
+		Assert.False(NewLevelDesignG.camlerpBoolafterflash);
 		Assert.Equal("panel=complete", Panel(Run("wait 3")));
 	}
 
@@ -221,10 +222,13 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
-	public void NextOnTheLastLevelGoesHome()
+	public void NextOrSkipOnTheLastLevelGoesHome()
 	{
 		Play(14, start: false);
 		Assert.StartsWith("scene=MainMenu", Run("click Next"));
+		Play(14);
+		Assert.StartsWith("scene=MainMenu", Run("click justSkip", "ad finished", "click skipLevel"));
+		Assert.DoesNotContain("Exception", Output);
 	}
 
 	[Fact]
@@ -236,7 +240,7 @@ public class LevelTests : GameTest
 		float before = Vector3.Distance(camera.position, Driver.cameraLerpForParkingTrig.transform.position);
 		Run("wait 1");
 		Assert.True(Vector3.Distance(camera.position, Driver.cameraLerpForParkingTrig.transform.position) < before / 2);
-		Run("wait 9");
+		Run("wait 8.5");
 		Assert.True(NewLevelDesignG.camlerpBoolafterflash);
 		Run("wait 1");
 		Assert.True(Vector3.Distance(camera.position, Driver.camLerpAfterFlash.transform.position) < 2);

@@ -94,11 +94,9 @@ public class TrafficAndRulesTests : GameTest
 		Assert.False(Driver.fuelAlert.isPlaying);
 	}
 
-	/// <summary>The earlier bus script: its ParkingD1 handler on level 3 raises the stage flag, and ActiveAllPassengersPoints switches those points on.</summary>
-	[Fact]
-	public void EarlierBusScriptActivatesPassengerPoints()
+	/// <summary>Loads a scene with the earlier bus script on a bus at the origin, inside a stop with the given tag; scene adds the rest.</summary>
+	static PlayerControlScript EarlierBus(string stopTag, System.Action scene)
 	{
-		GameObject[] points = null;
 		PlayerControlScript bus = null;
 		EngineLoop.Reset();
 		EngineLoop.AddScene("Stop", () =>
@@ -109,7 +107,7 @@ public class TrafficAndRulesTests : GameTest
 			GameManager.instance = manager;
 			new GameObject("item") { tag = "ParkingMinimapItem" }.AddComponent<bl_MiniMapItem>();
 			new GameObject("spawn") { tag = "PassengerInstantiatePos" };
-			var stop = new GameObject("stop") { tag = "ParkingD1" }.AddComponent<Collider>();
+			var stop = new GameObject("stop") { tag = stopTag }.AddComponent<Collider>();
 			stop.isTrigger = true;
 			var go = new GameObject("bus") { tag = "Player" };
 			go.AddComponent<Rigidbody>();
@@ -120,18 +118,71 @@ public class TrafficAndRulesTests : GameTest
 			bus.mainCamera = new GameObject("camera");
 			bus.mainCamera.AddComponent<RCC_Camera>();
 			bus.loading_object = new GameObject("loading");
+			new GameObject("bar").AddComponent<Image>().transform.parent = bus.loading_object.transform;
 			bus.passenger1BusPickUp = new GameObject("template");
+			scene();
+		});
+		EngineLoop.LoadFirst();
+		ParkingPointCheckDir.checkFrontCollider = true;
+		return bus;
+	}
+
+	/// <summary>The earlier bus script: its ParkingD1 handler on level 3 raises the stage flag, and ActiveAllPassengersPoints switches those points on.</summary>
+	[Fact]
+	public void EarlierBusScriptActivatesPassengerPoints()
+	{
+		GameObject[] points = null;
+		PlayerControlScript bus = EarlierBus("ParkingD1", () =>
+		{
 			points = new[] { new GameObject("point1"), new GameObject("point2") };
 			foreach (GameObject point in points)
 				point.SetActive(false);
 			new GameObject("points").AddComponent<ActiveAllPassengersPoints>().level3PassPoints = points;
 		});
-		EngineLoop.LoadFirst();
 		MainMenuScript.levels_counter = 2;
-		ParkingPointCheckDir.checkFrontCollider = true;
 		Host.Wait(0.05f);
 		Assert.True(bus.GetComponent<Rigidbody>().isKinematic);
 		Assert.All(points, p => Assert.True(p.activeSelf));
 		Assert.False(PlayerControlScript.atL3activeAllPointsPassengers);
+	}
+
+	/// <summary>The earlier bus script on level 12: four riders boarding at its third stop free the bus and light the drop-off.</summary>
+	[Fact]
+	public void EarlierBusScriptFreesTheBusAtLevel12sThirdStop()
+	{
+		GameObject riders = null, nextStop = null;
+		PlayerControlScript bus = EarlierBus("Parking", () =>
+		{
+			new GameObject("arrow").AddComponent<LookAtArrowShow>().target_arrow = new GameObject("target").transform;
+			nextStop = new GameObject("dropOff");
+			nextStop.transform.parent = new GameObject("next") { tag = "ActiveTheDropPassPoint2" }.transform;
+			nextStop.transform.localPosition = new Vector3(50, 0, 0);
+			new GameObject("stop") { tag = "ParkingD" }.transform.parent = nextStop.transform;
+			new GameObject("item") { tag = "ParkingMinimapItem" }.AddComponent<bl_MiniMapItem>().transform.parent = nextStop.transform;
+			nextStop.SetActive(false);
+			riders = new GameObject("riders");
+			for (int i = 0; i < 4; i++)
+			{
+				var rider = new GameObject("rider" + i);
+				rider.transform.parent = riders.transform;
+				var trigger = new GameObject("park") { tag = "passangers_park" }.AddComponent<Collider>();
+				trigger.isTrigger = true;
+				trigger.transform.parent = rider.transform;
+			}
+			riders.SetActive(false);
+		});
+		MainMenuScript.levels_counter = 11;
+		GameObject stop = Tagged("Parking");
+		stop.SetActive(false);
+		Host.Wait(0.05f);
+		PlayerControlScript.dropPassangerCounterL6 = 2;
+		stop.SetActive(true);
+		Host.Wait(0.05f);
+		Assert.True(bus.GetComponent<Rigidbody>().isKinematic);
+		riders.SetActive(true);
+		Host.Wait(0.05f);
+		Assert.False(bus.GetComponent<Rigidbody>().isKinematic);
+		Assert.True(nextStop.activeSelf);
+		Assert.Equal(0, PlayerControlScript.counter_passenger);
 	}
 }
