@@ -66,11 +66,10 @@ public class MainMenuScript : MonoBehaviour
         if (MainMenuPanels[3].activeSelf)
         {
             // Enables level buttons 0 through UNLOCKLEVELS inclusive, e.g. UNLOCKLEVELS 3 enables
-            // children 0 to 3. contentLevels needs at least UNLOCKLEVELS + 1 children. Above 14
-            // nothing is enabled here.
+            // children 0 to 3. After the last level (15) all 15 buttons are enabled.
             for (int i = 0; i <= PlayerPrefs.GetInt("UNLOCKLEVELS"); i++)
             {
-                if (PlayerPrefs.GetInt("UNLOCKLEVELS") <= 14)
+                if (i <= 14)
                 {
                     contentLevels.transform.GetChild(i).GetComponent<Button>().interactable = true;
                 }

@@ -125,6 +125,9 @@ public class MenuTests : GameTest
 		string status = Run("wait 0.1");
 		Assert.StartsWith("scene=GamePlay panel=instructions", status);
 		Assert.Contains("level=2 ", status);
+		PlayerPrefs.SetInt("UNLOCKLEVELS", 15);
+		Run("click Home", "click Mode1");
+		Assert.All(Enumerable.Range(0, 15), i => Assert.True(Menu.contentLevels.transform.GetChild(i).GetComponent<Button>().interactable));
 	}
 
 	[Fact]
