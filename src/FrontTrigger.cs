@@ -24,19 +24,19 @@ public class FrontTrigger : MonoBehaviour {
      		OtherCar = gameObject.transform.parent;
      		OtherCar.GetComponent<hoMove>().Pause();
 
-     		CarWheelsRotation[] X = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
-             foreach (CarWheelsRotation T in X)
+     		CarWheelsRotation[] wheels = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
+             foreach (CarWheelsRotation wheel in wheels)
              {
-                 T.enabled = false;
+                 wheel.enabled = false;
              }
      	}else if (other.gameObject.tag == "newcar"){
      		OtherCar = gameObject.transform.parent;
      		OtherCar.GetComponent<hoMove>().Pause();
 
-     		CarWheelsRotation[] X = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
-             foreach (CarWheelsRotation T in X)
+     		CarWheelsRotation[] wheels = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
+             foreach (CarWheelsRotation wheel in wheels)
              {
-                 T.enabled = false;
+                 wheel.enabled = false;
              }
 
      	}
@@ -63,10 +63,10 @@ public class FrontTrigger : MonoBehaviour {
      public void ActiveOtherCar(){
      	OtherCar.GetComponent<hoMove>().Resume();
 
-     	CarWheelsRotation[] X = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
-             foreach (CarWheelsRotation T in X)
+     	CarWheelsRotation[] wheels = OtherCar.GetComponentsInChildren<CarWheelsRotation>();
+             foreach (CarWheelsRotation wheel in wheels)
              {
-                 T.enabled = true;
+                 wheel.enabled = true;
              }
      }
 }
