@@ -98,11 +98,11 @@ public class GameManager : MonoBehaviour {
 		NewLevelDesignG.instance.minimap_obj.GetComponent<Canvas> ().enabled = false;
 		GameMangerPanelsClose (GameManagerPanels [3]);
 		// Ads are shown only after the panel switch, through a short delayed call.
-		Invoke ("callFunction", 0.01f);
+		Invoke ("showPanelAds", 0.01f);
 		firebaseFailEvents ();
 	}
 
-	void callFunction(){
+	void showPanelAds(){
 
 		if (PlayerPrefs.GetInt ("Removeads") == 0) {
 			AdsManager.Instance.showBanner ();
@@ -123,7 +123,7 @@ public class GameManager : MonoBehaviour {
 
 		GameMangerPanelsClose (GameManagerPanels [4]);
 
-		Invoke ("callFunction", 0.01f);
+		Invoke ("showPanelAds", 0.01f);
 
 		// Only raises the stored unlock level, so replaying an earlier level never locks later
 		// ones.
