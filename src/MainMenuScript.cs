@@ -106,20 +106,20 @@ public class MainMenuScript : MonoBehaviour
         // Lerp with speed * deltaTime closes a fixed fraction of the remaining gap each frame. For
         // example, speed 2 at 60 fps gives a step of about 0.033, so the camera eases in and never
         // lands exactly on the target.
-        float step1 = cam_position_speed * Time.deltaTime;
-        float step2 = cam_rotation_speed * Time.deltaTime;
+        float positionStep = cam_position_speed * Time.deltaTime;
+        float rotationStep = cam_rotation_speed * Time.deltaTime;
 
         // posStartBool takes priority. The two flags are always set as a pair, so only one target
         // is used.
         if (posStartBool == true)
         {
-            cameraMainMenu.transform.position = Vector3.Lerp(cameraMainMenu.transform.position, posStart.transform.position, step1);
-            cameraMainMenu.transform.rotation = Quaternion.Lerp(cameraMainMenu.transform.rotation, posStart.transform.rotation, step2);
+            cameraMainMenu.transform.position = Vector3.Lerp(cameraMainMenu.transform.position, posStart.transform.position, positionStep);
+            cameraMainMenu.transform.rotation = Quaternion.Lerp(cameraMainMenu.transform.rotation, posStart.transform.rotation, rotationStep);
         }
         else if (posBusBool == true)
         {
-            cameraMainMenu.transform.position = Vector3.Lerp(cameraMainMenu.transform.position, posBus.transform.position, step1);
-            cameraMainMenu.transform.rotation = Quaternion.Lerp(cameraMainMenu.transform.rotation, posBus.transform.rotation, step2);
+            cameraMainMenu.transform.position = Vector3.Lerp(cameraMainMenu.transform.position, posBus.transform.position, positionStep);
+            cameraMainMenu.transform.rotation = Quaternion.Lerp(cameraMainMenu.transform.rotation, posBus.transform.rotation, rotationStep);
         }
 
        if (Input.GetKeyDown(KeyCode.Escape))
