@@ -609,8 +609,8 @@ public class NewLevelDesignG : MonoBehaviour
 		moveTowardsBusForPickAndDrop = false;
 		yield return new WaitForSeconds (0.2f);
 		GameObject[] hideIdlePass = GameObject.FindGameObjectsWithTag ("dummy");
-		foreach (GameObject a in hideIdlePass) {
-			Destroy (a);
+		foreach (GameObject idlePassenger in hideIdlePass) {
+			Destroy (idlePassenger);
 		}
 		GameObject.FindGameObjectWithTag ("level11point1").transform.GetChild (0).gameObject.SetActive (false);
 		camlerpBoolafterflash = true;
@@ -644,8 +644,8 @@ public class NewLevelDesignG : MonoBehaviour
 		justDropBool = false;
 		yield return new WaitForSeconds (0.2f);
 		GameObject[] hideIdlePass = GameObject.FindGameObjectsWithTag ("dummy");
-		foreach (GameObject a in hideIdlePass) {
-			Destroy (a);
+		foreach (GameObject idlePassenger in hideIdlePass) {
+			Destroy (idlePassenger);
 		}
 		camlerpBoolafterflash = true;
 		yield return new WaitForSeconds (2);
